@@ -1,0 +1,10 @@
+using Clients.Kiosk.Models;
+using RestSharp;
+
+namespace Clients.Kiosk.Interfaces
+{
+    public interface IKioskClient
+    {
+        RestResponse<CreateCodeResponse> CreateCode(string storeDepartmentId, string storeDepartmentKey);
+    }
+}
