@@ -22,7 +22,7 @@ namespace Clients.Kiosk.Clients
             ServicePointManager.UseNagleAlgorithm = false;
             if(releaseType == "test" || releaseType == "dev")
             {
-                BaseUrl = "https://dev.kiosk-service.example";
+                BaseUrl = Environment.GetEnvironmentVariable("KIOSK_SERVICE_URL") ?? "https://dev.kiosk-service.example";
                 AuthToken = "Bearer YOUR_API_TOKEN";
             }else
             {
