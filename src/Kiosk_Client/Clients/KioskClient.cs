@@ -13,8 +13,8 @@ namespace Clients.Kiosk.Clients
     public class KioskClient : IKioskClient
     {
         private const string CreateCodePath = "kiosk/create-code/";
-        private readonly string BaseUrl;
-        private readonly string AuthToken;
+        private readonly string _baseUrl;
+        private readonly string _authToken;
         private readonly ILogger _logger;
 
         public KioskClient(ILogger logger,string releaseType)
@@ -22,12 +22,12 @@ namespace Clients.Kiosk.Clients
             ServicePointManager.UseNagleAlgorithm = false;
             if(releaseType == "test" || releaseType == "dev")
             {
-                BaseUrl = Environment.GetEnvironmentVariable("KIOSK_SERVICE_URL") ?? "https://dev.kiosk-service.example";
-                AuthToken = "Bearer YOUR_API_TOKEN";
+                _baseUrl = Environment.GetEnvironmentVariable("KIOSK_SERVICE_URL") ?? "https://dev.kiosk-service.example";
+                _authToken = "Bearer YOUR_API_TOKEN";
             }else
             {
-                BaseUrl = "";
-                AuthToken = "";
+                _baseUrl = "";
+                _authToken = "";
             }
            
             _logger = logger;
@@ -58,14 +58,14 @@ namespace Clients.Kiosk.Clients
         {
             var restClientOptions = new RestClientOptions
             {
-                BaseUrl = new Uri(BaseUrl),
+                BaseUrl = new Uri(_baseUrl),
                 MaxTimeout = (int)TimeSpan.FromSeconds(3).TotalMilliseconds,
                 ThrowOnDeserializationError = false
             };
 
             RestClient restClient = new RestClient(restClientOptions)
             {
-                Authenticator = new Authenticator(_logger, AuthToken, storeDepartmentId, storeDepartmentKey)
+                Authenticator = new Authenticator(_logger, _authToken, storeDepartmentId, storeDepartmentKey)
             };
 
             return restClient.UseNewtonsoftJson();
